@@ -26,7 +26,7 @@ namespace ConsoleApp1
                         new KeyValuePair<string, string>("message", argText)
                     });
 
-                var apiUrl = "https://notify-api.line.me/api/notify";
+                var apiUrl = System.Configuration.ConfigurationManager.AppSettings["apiUrl"];
                 var response = httpClient.PostAsync($"{apiUrl}", formContent).Result;
                 var responseStr = response.Content.ReadAsStringAsync();
 
