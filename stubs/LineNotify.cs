@@ -18,7 +18,6 @@ while (true)
     if (status == 200) Console.WriteLine(form["message"]);
     var body = Encoding.UTF8.GetBytes($"{{\"status\":{status},\"message\":\"{message}\"}}");
     context.Response.StatusCode = status;
-    context.Response.ContentType = "application/json";
     context.Response.OutputStream.Write(body);
     context.Response.Close();
 }
