@@ -27,7 +27,7 @@ namespace ConsoleApp1
                     });
 
                 var apiUrl = System.Configuration.ConfigurationManager.AppSettings["apiUrl"];
-                var response = httpClient.PostAsync($"{apiUrl}", formContent).Result;
+                var response = httpClient.PostAsync(apiUrl, formContent).Result;
                 var responseStr = response.Content.ReadAsStringAsync();
 
                 var result = JsonConvert.DeserializeObject<LineNotifyResult>(responseStr.Result);
