@@ -28,9 +28,9 @@ namespace ConsoleApp1
 
                 var apiUrl = System.Configuration.ConfigurationManager.AppSettings["apiUrl"];
                 var response = httpClient.PostAsync(apiUrl, formContent).Result;
-                var responseStr = response.Content.ReadAsStringAsync();
+                var responseTask = response.Content.ReadAsStringAsync();
 
-                var result = JsonConvert.DeserializeObject<LineNotifyResult>(responseStr.Result);
+                var result = JsonConvert.DeserializeObject<LineNotifyResult>(responseTask.Result);
                 if (result.status == 200)
                 {
                     System.Console.WriteLine("Message sent successfully!");
